@@ -20,20 +20,20 @@ shows_error() {
     kill $pid; wait $pid 2>/dev/null
     return $found
 }
-restored() { [ ! -e "$work/hotel/Rack.ask" ] && cmp -s "$work/hotel/Rack.txt" "$work/hotel/Rack.bak"; }
-answered() { [ ! -e "$work/hotel/Rack.ask" ] && cmp -s "$work/$1" "$work/hotel/Rack.bak"; }
+# true when Rack.ask is gone and file $1 equals Rack.bak
+asked_and_kept() { [ ! -e "$work/hotel/Rack.ask" ] && cmp -s "$1" "$work/hotel/Rack.bak"; }
 
 mkdir -p "$work/hotel" "$work/none"
 start_folder rack "$work/hotel"
 echo "room 12: free" > "$work/hotel/Rack.bak"
 run_rack rack
-check "job 2: no answer restores Rack.txt from Rack.bak" restored
+check "job 2: no answer restores Rack.txt from Rack.bak" asked_and_kept "$work/hotel/Rack.txt"
 
 for rack in rack1 rack2; do
     echo "$rack" > "$work/$rack"
     stubs/FamilyHotel.sh "$work/hotel" "$work/$rack" &
     run_rack rack
-    check "job 1: FamilyHotel's $rack is kept in Rack.bak" answered $rack
+    check "job 1: FamilyHotel's $rack is kept in Rack.bak" asked_and_kept "$work/$rack"
 done
 
 check "job 3: missing path file shows Erreur" shows_error none
