@@ -4,7 +4,7 @@ cd "$(dirname "$0")/.." || exit 1
 dotnet build src/Rack -nologo -v q || exit 1
 exe=$PWD/src/Rack/bin/Debug/net48/Rack.exe
 work=$(mktemp -d)
-trap 'rm -rf "$work"' EXIT
+trap 'kill $(jobs -p) 2>/dev/null; rm -rf "$work"' EXIT
 pass=0 fail=0
 check() { if "${@:2}"; then pass=$((pass + 1)); echo "ok: $1"; else fail=$((fail + 1)); echo "FAILED: $1"; fi; }
 # a working folder for Rack whose path file names folder $2
@@ -35,6 +35,12 @@ for rack in rack1 rack2; do
     run_rack rack
     check "job 1: FamilyHotel's $rack is kept in Rack.bak" asked_and_kept "$work/$rack"
 done
+
+echo rack3 > "$work/rack3"
+stubs/FamilyHotel.sh "$work/hotel" "$work/rack3" &
+start_folder saved "$work/hotel"$'\n'
+run_rack saved
+check "job 1: a path file ending in a line break works" asked_and_kept "$work/rack3"
 
 check "job 3: missing path file shows Erreur" shows_error none
 start_folder lost "$work/missing"

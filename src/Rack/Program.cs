@@ -16,7 +16,7 @@ namespace Rack
                     throw new Exception("Fichier 'Path_FamilyHotel.txt' non trouvé.");
                 }
 
-                string Path = System.IO.File.ReadAllText(".\\Path_FamilyHotel.txt");
+                string Path = System.IO.File.ReadAllText(".\\Path_FamilyHotel.txt").TrimEnd('\r', '\n');
 
                 if (!System.IO.Directory.Exists(Path))
                 {
