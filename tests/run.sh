@@ -29,18 +29,14 @@ echo "room 12: free" > "$work/hotel/Rack.bak"
 run_rack rack
 check "job 2: no answer restores Rack.txt from Rack.bak" asked_and_kept "$work/hotel/Rack.txt"
 
-for rack in rack1 rack2; do
-    echo "$rack" > "$work/$rack"
-    stubs/FamilyHotel.sh "$work/hotel" "$work/$rack" &
-    run_rack rack
-    check "job 1: FamilyHotel's $rack is kept in Rack.bak" asked_and_kept "$work/$rack"
-done
-
-echo rack3 > "$work/rack3"
-stubs/FamilyHotel.sh "$work/hotel" "$work/rack3" &
+# the second path file ends in a line break, as editors save it
 start_folder saved "$work/hotel"$'\n'
-run_rack saved
-check "job 1: a path file ending in a line break works" asked_and_kept "$work/rack3"
+for folder in rack saved; do
+    echo "$folder" > "$work/$folder.rack"
+    stubs/FamilyHotel.sh "$work/hotel" "$work/$folder.rack" &
+    run_rack $folder
+    check "job 1: FamilyHotel's rack is kept in Rack.bak, path file of $folder" asked_and_kept "$work/$folder.rack"
+done
 
 check "job 3: missing path file shows Erreur" shows_error none
 start_folder lost "$work/missing"
